@@ -52,7 +52,7 @@ namespace privirex.Monitor {
         /// </summary>
         public static string LANGUAGE_EN {
             get {
-                return ResourceManager.GetString("LANGUAGE_EN", resourceCulture);
+                return ResourceManager.GetString("LANGUAGES_EN", resourceCulture);
             }
         }
         
@@ -61,7 +61,7 @@ namespace privirex.Monitor {
         /// </summary>
         public static string LANGUAGE_RU {
             get {
-                return ResourceManager.GetString("LANGUAGE_RU", resourceCulture);
+                return ResourceManager.GetString("LANGUAGES_RU", resourceCulture);
             }
         }
     }

@@ -867,6 +867,7 @@ namespace privirex.Monitor.FLI
                 temp.SetAttribute("Index", (i + 1).ToString());
                 temp.SetAttribute("TempHiAlarm", TempHiAlarm[i].ToString());
                 temp.SetAttribute("TempLowAlarm", TempLowAlarm[i].ToString());
+                temp.SetAttribute("TempRom", DS18B20_ROMS[i]);
                 
                 elTEMP.AppendChild(temp);
             }

@@ -1,5 +1,4 @@
 using HidSharp;
-using privirex.tools;
 using System;
 using System.Collections;
 using System.Collections.Generic;
