@@ -153,6 +153,7 @@ namespace privirex
       // 
       // serialText
       // 
+      this.serialText.AutoSize = false;
       this.serialText.MaxLength = 16;
       this.serialText.Name = "serialText";
       this.serialText.Size = new System.Drawing.Size(120, 25);
