@@ -31,9 +31,7 @@ namespace privirex.Monitor
             if (Timeout)
                 ret += "Таймаут чтения информации с датчика \r\n";
 
-            // Trim returns a new string that is discarded, so the result keeps its trailing
-            // newline; empty when no bits are set.
-            ret.Trim();
+            ret = ret.Trim();
 
             return ret;
         }

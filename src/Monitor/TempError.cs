@@ -28,8 +28,7 @@ namespace privirex.Monitor
             if (Timeout)
                 ret += "Таймаут чтения информации с датчика \r\n";
 
-            // The result is discarded; the trailing "\r\n" stays.
-            ret.Trim();
+            ret = ret.Trim();
 
             return ret;
         }

@@ -49,8 +49,7 @@ namespace privirex.Monitor
             if (Timeout)
                 ret += "Таймаут чтения информации с датчиков \r\n";
 
-            // The trimmed value is discarded, so the text ends with "\r\n".
-            ret.Trim();
+            ret = ret.Trim();
 
             return ret;
         }
