@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Management;
 using System.Windows.Forms;
 using privirex.Monitor.FLI;
 using privirex.Programmer;
@@ -8,7 +10,7 @@ using Xunit;
 
 namespace privirex.Tests
 {
-    /// <summary>Firmware update through the DFU programmer stand-in (stubs/dfu-programmer.exe on PATH).</summary>
+    /// <summary>Firmware update through the DFU programmer stand-in (stubs/dfu-programmer.exe on PATH) and the WMI stand-in.</summary>
     public class FirmwareTests : IDisposable
     {
         readonly string afd = Path.Combine(Application.StartupPath, "melmetix_fli_afd.hex");
@@ -36,25 +38,38 @@ namespace privirex.Tests
         static readonly string Hex = Record(0x0100, 0x0C, 0x94, 0x5C) + "\n" + Record(0x1A40, 0xAB) + "\n:00000001FF\n";
 
         [Fact]
-        public void FlipProgrammingFlashesTheFile()
+        public void FirmwareButtonFlashesABoardInBootloaderMode()
         {
-            File.WriteAllText(afd, Hex);
-            mcuProgrammerFlip p = new mcuProgrammerFlip(new USBDeviceInfo("USB\\1", "USB\\1\\2", "ATxmega32A4U"));
-            p.start();
-            Assert.Equal("Успешно", p.result.ErrorText);
-            Assert.True(p.result.Success);
-            Assert.Equal(new byte[] { 0x0C, 0x94, 0x5C }, p.fw_flash.data.Skip(0x100).Take(3));
-            Assert.Equal(0xAB, p.fw_flash.data[0x1A40]);
+            Helpers.InstallV1();
+            ManagementObjectSearcher.Entities.Clear();
+            using (main f = Helpers.Pick())
+            {
+                File.WriteAllText(afd, Hex);
+                Helpers.Call(f, "firmwareButton_Click");
+                Assert.Equal("Устройство в режиме загрузчика не найдено", Helpers.Field<ToolStripStatusLabel>(f, "statusLabel").Text);
+
+                ManagementObjectSearcher.Entities.Add(new ManagementObject("Win32_PnPEntity", new Dictionary<string, object> {
+                    { "DeviceID", "USB\\1" }, { "PNPDeviceID", "USB\\1" }, { "Description", "ATxmega32A4U" } }));
+                Helpers.Call(f, "firmwareButton_Click");
+                Assert.Equal("Успешно", Helpers.Field<ToolStripStatusLabel>(f, "statusLabel").Text);
+            }
+            ManagementObjectSearcher.Entities.Clear();
         }
 
         [Fact]
-        public void AMissingOrBrokenFileFailsTheFlashFile()
+        public void TheFlashFileIsReadOrRefused()
         {
             mcuProgrammerFlip p = new mcuProgrammerFlip(new USBDeviceInfo("", "", ""));
             p.start();
             Assert.False(p.result.Success);
             Assert.Equal("Невозможно открыть файл с flash", p.result.ErrorText);
 
+            File.WriteAllText(afd, Hex);
+            Assert.True(p._prog_open_flash_file());
+            Assert.Equal(new byte[] { 0x0C, 0x94, 0x5C }, p.fw_flash.data.Skip(0x100).Take(3));
+            Assert.Equal(0xAB, p.fw_flash.data[0x1A40]);
+
+            File.Delete(afd); // the reader above is left open: a new file
             File.WriteAllText(afd, Hex + "garbage\n");
             Assert.False(p._prog_open_flash_file());
         }

@@ -21,6 +21,16 @@ namespace privirex.Tests
             o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { o, System.EventArgs.Empty });
         }
 
+        /// <summary>The main window with a monitor found by search and picked.</summary>
+        public static main Pick(int index = 0)
+        {
+            main f = new main();
+            f.Show();
+            Call(f, "searchButton_Click");
+            Field<System.Windows.Forms.ToolStripComboBox>(f, "monitorsCombo").SelectedIndex = index;
+            return f;
+        }
+
         /// <summary>The first monitor FindMonitors hands out, read afresh from the stand-ins.</summary>
         public static MonitorBase Fresh(int index = 0)
         {

@@ -10,20 +10,11 @@ namespace privirex.Tests
     /// <summary>The main window, driven as a user does, with the stand-ins in place.</summary>
     public class MainTests
     {
-        static main Pick(int index = 0)
-        {
-            main f = new main();
-            f.Show();
-            Helpers.Call(f, "searchButton_Click");
-            Helpers.Field<ToolStripComboBox>(f, "monitorsCombo").SelectedIndex = index;
-            return f;
-        }
-
         [Fact]
         public void WriteStoresTheEditedSettingsInTheMonitor()
         {
             Helpers.InstallV1();
-            using (main f = Pick())
+            using (main f = Helpers.Pick())
             {
                 Helpers.Field<NumericUpDown>(f, "address").Value = 33;
                 Helpers.Field<ComboBox>(f, "language").SelectedValue = Languages.RU;
@@ -39,7 +30,7 @@ namespace privirex.Tests
         public void WriteRefusesAnRs485AddressInsideTheOutputAddresses()
         {
             Helpers.InstallV1();
-            using (main f = Pick())
+            using (main f = Helpers.Pick())
             {
                 Helpers.Field<NumericUpDown>(f, "address").Value = 10;
                 Helpers.Field<NumericUpDown[]>(f, "rs485Address")[0].Value = 12;
@@ -80,7 +71,7 @@ namespace privirex.Tests
             V1StandIn s = new V1StandIn { Battery = 24 };
             s.Fuel[0] = 150; s.Temp[1] = 36.6; s.Weight[1] = 8;
             StandInDeviceList.Install(s);
-            using (main f = Pick())
+            using (main f = Helpers.Pick())
             {
                 Helpers.Call(f, "telemetryTimer_Tick");
                 Assert.Equal("150", Helpers.Field<TextBox>(Helpers.Field<FuelChannel[]>(f, "fuel")[0], "Fuel").Text);

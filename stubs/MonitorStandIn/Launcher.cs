@@ -1,8 +1,10 @@
 // Launcher for a machine without the hardware: puts one V1 and one FLI v7 stand-in in place,
-// with some readings and the memory they kept from the last run, and runs the program's own Main with this launcher's arguments.
+// with some readings and the memory they kept from the last run, and off Windows a board in
+// bootloader mode in the WMI stand-in, and runs the program's own Main with this launcher's arguments.
 namespace MonitorStandIn
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Reflection;
 
@@ -24,6 +26,10 @@ namespace MonitorStandIn
             v1.LoadMemory(v1Memory);
             fli.LoadMemory(fliMemory);
             StandInDeviceList.Install(v1, fli);
+#if WMI_STANDIN
+            System.Management.ManagementObjectSearcher.Entities.Add(new System.Management.ManagementObject("Win32_PnPEntity", new Dictionary<string, object> {
+                { "DeviceID", @"USB\VID_03EB&PID_2FE4\5&1A2B3C4D&0&1" }, { "PNPDeviceID", @"USB\VID_03EB&PID_2FE4\5&1A2B3C4D&0&1" }, { "Description", "ATxmega32A4U" } }));
+#endif
 
             Type program = typeof(privirex.Monitor.MonitorBase).Assembly.GetType("privirex.Program");
             program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
