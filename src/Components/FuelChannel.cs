@@ -10,6 +10,7 @@ namespace privirex.Components
     public partial class FuelChannel : UserControl
     {
         private FuelCalTable tables;
+        private uint fuelVolume;
 
         [Localizable(true)]
         private string text;
@@ -48,11 +49,11 @@ namespace privirex.Components
         {
             get
             {
-                return (UInt32)VolumeProgress.Value;
+                return fuelVolume;
             }
             set
             {
-
+                fuelVolume = value;
                 Fuel.Text = value.ToString();
                 // Values above the tank volume leave the bar at zero, while the Fuel text still
                 // shows the real number.
@@ -131,16 +132,15 @@ namespace privirex.Components
 
         /// <summary>
         /// Writes grid values back into the same table object passed to setFuelCalTable and returns
-        /// it. Assumes the grid has no more rows than tables.rows; rows added by pasting past the
-        /// end have no slot.
+        /// it. The grid has as many rows as tables.rows; pasting never adds rows.
         /// </summary>
         public FuelCalTable getFuelCalTable()
         {
             for (int i = 0; i < CalTable.Rows.Count; i++)
             {
                 CalTable.Rows[i].Cells[0].Value = i + 1;
-                // Column 1 converts to ushort and column 2 to uint; text outside those ranges or
-                // non-numeric text throws.
+                // Column 1 converts to ushort and column 2 to uint; pasting lets only such numbers
+                // in, while a typed number too large for its column throws.
                 tables.rows[i].x = Convert.ToUInt16(CalTable.Rows[i].Cells[1].Value);
                 tables.rows[i].y = Convert.ToUInt32(CalTable.Rows[i].Cells[2].Value);
             }
@@ -223,27 +223,31 @@ namespace privirex.Components
                 // Get the very first selected cell/row
                 if (dataGridView.SelectedCells.Count == 0)
                     return; // To avoid an exception
-                // Pasting starts at the first entry of SelectedCells, which is not always the
-                // top-left cell of the selection.
+                // Pasting starts at the top-left cell of the selection.
                 int rowIndex = dataGridView.SelectedCells[0].RowIndex;
                 int colIndex = dataGridView.SelectedCells[0].ColumnIndex;
+                foreach (DataGridViewCell cell in dataGridView.SelectedCells)
+                {
+                    rowIndex = Math.Min(rowIndex, cell.RowIndex);
+                    colIndex = Math.Min(colIndex, cell.ColumnIndex);
+                }
 
-                // If our pasted table exceedes the grid, we must add new rows
-
-                if (dataGridView.Rows.Count < rowIndex + rowsInClipboard.Length)
-                    dataGridView.Rows.Add(rowIndex + rowsInClipboard.Length - dataGridView.Rows.Count);
+                // Rows past the grid's end have no slot in the table and are not pasted
 
                 // Apply to grid
-                for (int r = 0; r < rowsInClipboard.Length; r++)
+                for (int r = 0; r < rowsInClipboard.Length && rowIndex + r < dataGridView.Rows.Count; r++)
                 {
                     // Get columns
                     string[] valuesInRow = rowsInClipboard[r].Split(columnSplitter);
-                    // Pasted text is stored as strings without the digit filter, so it is only
-                    // checked when getFuelCalTable converts it.
+                    // Like the digit filter, only unsigned whole numbers that fit the column
+                    // (ushort for column 1, uint for column 2) are pasted; other text is skipped.
                     for (int c = 0; c < valuesInRow.Length; c++)
                     {
                         // Make sure we don't paste outside the grid's range
                         if (dataGridView.ColumnCount - 1 < colIndex + c)
+                            continue;
+                        uint number;
+                        if (!UInt32.TryParse(valuesInRow[c], out number) || (colIndex + c == 1 && number > UInt16.MaxValue))
                             continue;
                         // Apply!
                         dataGridView.Rows[rowIndex + r].Cells[colIndex + c].Value = valuesInRow[c];
