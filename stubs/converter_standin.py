@@ -6,11 +6,14 @@ SerialPort.GetPortNames() lists it, and removes the link when it ends.
 A request is 0x31, the address, the command and a CRC-8 (the settings write has 9 bytes);
 it answers its own address or 255: 6 -> level and temperature, 240 -> address, average and
 startup, 241 -> stores the three and echoes them. Each reply has 9 bytes and ends in a CRC-8.
+--garble N spoils the CRC of the first N replies (line noise); --split MS sends each reply in two
+parts with a pause of MS milliseconds between them (a slow line).
 """
 import argparse
 import os
 import signal
 import sys
+import time
 import tty
 
 
@@ -31,6 +34,8 @@ def main():
     ap.add_argument("--startup", type=int, default=20)
     ap.add_argument("--level", type=int, default=1234)
     ap.add_argument("--temp", type=int, default=21)
+    ap.add_argument("--garble", type=int, default=0)
+    ap.add_argument("--split", type=int, default=0)
     ap.add_argument("--link", help="path of the link (default: the first free /dev/ttyUSB<n>)")
     a = ap.parse_args()
 
@@ -72,7 +77,13 @@ def main():
                 else:
                     continue
                 reply = bytes([0x3E, state["addr"], cmd] + data + [0, 0])
-                os.write(master, reply + bytes([crc8(reply)]))
+                reply += bytes([crc8(reply) ^ (0xFF if a.garble > 0 else 0)])
+                a.garble -= 1
+                if a.split:
+                    os.write(master, reply[:4])
+                    time.sleep(a.split / 1000)
+                    reply = reply[4:]
+                os.write(master, reply)
     finally:
         os.remove(link)
 

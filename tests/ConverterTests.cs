@@ -9,13 +9,18 @@ namespace privirex.Tests
     /// <summary>The Converter class on the converter stand-in's pseudo-terminal.</summary>
     public class ConverterTests : IDisposable
     {
-        readonly Process standIn;
-        readonly string port;
+        Process standIn;
+        string port;
 
         public ConverterTests()
         {
+            Start("--address 3 --level 1500 --temp -4");
+        }
+
+        void Start(string args)
+        {
             string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/converter_standin.py");
-            standIn = Process.Start(new ProcessStartInfo("python3", script + " --address 3 --level 1500 --temp -4")
+            standIn = Process.Start(new ProcessStartInfo("python3", script + " " + args)
             { UseShellExecute = false, RedirectStandardOutput = true });
             port = standIn.StandardOutput.ReadLine();
         }
@@ -35,6 +40,19 @@ namespace privirex.Tests
             ConverterValue v = c.readValue();
             Assert.Equal(1500, v.Level);
             Assert.Equal(-4, v.Temp);
+            c.disconnect();
+        }
+
+        [Fact]
+        public void ADamagedReplyIsAskedAgainAndASlowOneIsReadWhole()
+        {
+            Dispose();
+            Start("--address 3 --garble 2 --split 100");
+            Converter.Converter c = new Converter.Converter(port, 3);
+            Assert.False(c.connect());
+            Assert.False(c.connect());
+            Assert.True(c.connect());
+            Assert.Equal(1234, c.readValue().Level);
             c.disconnect();
         }
 

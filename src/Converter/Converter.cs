@@ -41,10 +41,11 @@ namespace privirex.Converter
           port.WriteTimeout = 1000;
           port.Open();
 
-          // The port counts as connected only if a value read succeeds; a failed read has already
-          // closed it, so the next call opens it afresh.
+          // The port counts as connected only if a value read succeeds; otherwise it is closed, so
+          // the next call opens it afresh and asks the device again.
           ConverterValue v = readValue();
           ret = (v != null);
+          if (!ret) disconnect();
         }
         else {
           ret = true;
@@ -92,10 +93,10 @@ namespace privirex.Converter
       try
       {
         port.Write(data_out, 0, 4);
-        // The 30 ms pause gives the device time to answer before the read, which waits at most 500
-        // ms.
+        // The 30 ms pause gives the device time to answer; the reads then wait at most 500 ms each
+        // until all 9 bytes are in.
         System.Threading.Thread.Sleep(30);
-        port.Read(data_in, 0, 9);
+        for (int n = 0; n < 9; ) n += port.Read(data_in, n, 9 - n);
 
         // The CRC runs over all 9 bytes including the received CRC byte, so an intact frame gives
         // 0.
@@ -133,7 +134,7 @@ namespace privirex.Converter
       {
         port.Write(data_out, 0, 4);
         System.Threading.Thread.Sleep(30);
-        port.Read(data_in, 0, 9);
+        for (int n = 0; n < 9; ) n += port.Read(data_in, n, 9 - n);
         
         if (Crc8.gen(data_in) == 0) {
           ret = new ConverterSettings();
@@ -172,7 +173,7 @@ namespace privirex.Converter
       {
         port.Write(data_out, 0, 9);
         System.Threading.Thread.Sleep(30);
-        port.Read(data_in, 0, 9);
+        for (int n = 0; n < 9; ) n += port.Read(data_in, n, 9 - n);
         
         if (Crc8.gen(data_in) == 0) {
         ConverterSettings cs = new ConverterSettings();
@@ -186,7 +187,9 @@ namespace privirex.Converter
           if (ret) addr = sett.addr;
         }
       }
-      catch {}
+      catch {
+        disconnect();
+      }
 
       return ret;
     }
