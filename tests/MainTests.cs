@@ -40,6 +40,22 @@ namespace privirex.Tests
             Assert.Equal(0, Helpers.Fresh().MonitorAddress);
         }
 
+        [Fact]
+        public void DefaultsAreWrittenAfterAFailedRead()
+        {
+            V1StandIn s = new V1StandIn();
+            s.Failing.Add(0x20);
+            StandInDeviceList.Install(s);
+            using (main f = Helpers.Pick())
+            {
+                s.Failing.Clear();
+                Helpers.Call(f, "defaultsButton_Click");
+                Helpers.Call(f, "writeButton_Click");
+                Assert.Equal("Настройки записаны", Helpers.Field<ToolStripStatusLabel>(f, "statusLabel").Text);
+            }
+            Assert.Equal(10, Helpers.Fresh().MonitorAddress);
+        }
+
         [Theory]
         [InlineData(0)]
         [InlineData(1)]
@@ -54,6 +70,7 @@ namespace privirex.Tests
             m.FuelCalTable[1].rows[3] = new Point(100, 200);
             string file = Path.GetTempFileName();
             Assert.True(m.Save(file));
+            Assert.True(MonitorBase.FindMonitors()[model].Load(file));
 
             MonitorBase r = Helpers.Fresh(model);
             Assert.True(r.Load(file));

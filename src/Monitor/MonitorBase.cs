@@ -73,11 +73,12 @@ namespace privirex.Monitor
         /// <summary>
         /// Fills this table from an XML export for the sensor whose "number" attribute matches
         /// Number. The table is cleared only when a matching sensor is found, so with no match the
-        /// old rows stay as they were.
+        /// old rows stay as they were; on an error they are put back.
         /// </summary>
         public bool loadOmnicommLLSMonitorXML(XmlDocument xml, int Number = 0)
         {
             bool bOk = false;
+            Point[] old = (Point[])rows.Clone();
             try
             {
                 for (int i = 0; i < xml.ChildNodes.Count; i++)
@@ -100,7 +101,7 @@ namespace privirex.Monitor
                                             // Stops reading once 1000 points are stored. This
                                             // relies on rows holding at least 1000 entries; a
                                             // shorter table throws before this limit, the catch
-                                            // swallows it and the method returns false.
+                                            // puts the old rows back and the method returns false.
                                             if (idx > 999)
                                                 break;
                                             rows[idx].x = Convert.ToUInt16(node3.Attributes["code"].Value);
@@ -119,7 +120,7 @@ namespace privirex.Monitor
                 // non-numeric value.
                 bOk = true;
             }
-            catch { }
+            catch { rows = old; }
             return bOk;
         }
     }

@@ -592,14 +592,14 @@ namespace privirex.Monitor.FLI
             UInt16ToBuff(ref cmd, 0, (UInt16)FuelLowAlarm[0]);
             UInt16ToBuff(ref cmd, 2, (UInt16)FuelLowAlarm[1]);
             // Temperatures are sent as tenths and the cast truncates, so 25.57 goes out as 255.
-            // Negative values wrap to their two's-complement form, which the download reads back
-            // as signed.
-            UInt16ToBuff(ref cmd, 4, (UInt16)(10 * TempHiAlarm[0]));
-            UInt16ToBuff(ref cmd, 6, (UInt16)(10 * TempHiAlarm[1]));
-            UInt16ToBuff(ref cmd, 8, (UInt16)(10 * TempHiAlarm[2]));
-            UInt16ToBuff(ref cmd, 10, (UInt16)(10 * TempLowAlarm[0]));
-            UInt16ToBuff(ref cmd, 12, (UInt16)(10 * TempLowAlarm[1]));
-            UInt16ToBuff(ref cmd, 14, (UInt16)(10 * TempLowAlarm[2]));
+            // The signed cast first turns negative values into their two's-complement form, which
+            // the download reads back as signed.
+            UInt16ToBuff(ref cmd, 4, (UInt16)(Int16)(10 * TempHiAlarm[0]));
+            UInt16ToBuff(ref cmd, 6, (UInt16)(Int16)(10 * TempHiAlarm[1]));
+            UInt16ToBuff(ref cmd, 8, (UInt16)(Int16)(10 * TempHiAlarm[2]));
+            UInt16ToBuff(ref cmd, 10, (UInt16)(Int16)(10 * TempLowAlarm[0]));
+            UInt16ToBuff(ref cmd, 12, (UInt16)(Int16)(10 * TempLowAlarm[1]));
+            UInt16ToBuff(ref cmd, 14, (UInt16)(Int16)(10 * TempLowAlarm[2]));
                         
             Array.Copy(cmd, 0, buff, 2, cmd.Length);         
             buff[64] = Crc8.gen(buff, 1, 63);
@@ -788,11 +788,11 @@ namespace privirex.Monitor.FLI
         #region Load and Save settings
 
         /// <summary>
-        /// The filter uses the .fli-2 extension, while LoadDefault looks for default.fli-7.
+        /// The filter uses the .fli-7 extension, as LoadDefault's default.fli-7 does.
         /// </summary>
         public override string GetSettingsFileFilter()
         {
-            return "Monitor settings (*.fli-2)|*.fli-2";
+            return "Monitor settings (*.fli-7)|*.fli-7";
         }
         /// <summary>
         /// Save file format XML 
@@ -920,16 +920,16 @@ namespace privirex.Monitor.FLI
             for (int i = 0; i < FUEL_SENSORS; i++)
             {
                 FuelCalTable[i] = new FuelCalTable(FUEL_CALTABLE_ROWS);
-                // A two-point table maps 0 to 0 and 4096 to 4096; the remaining rows stay null and
-                // are uploaded as zeros.
+                // A two-point table maps 0 to 0 and 4096 to 4096; the remaining rows stay at 0, 0
+                // from the table's constructor.
                 FuelCalTable[i].rows[0] = new Point(0, 0);      //default
                 FuelCalTable[i].rows[1] = new Point(4096,4096);  //default
             }
 
-            // Override default settings with default settings file
+            // Override default settings with default settings file; a broken one fails the call
             if (System.IO.File.Exists(default_file_name))
             {
-                Load(default_file_name);
+                return Load(default_file_name);
             }
 
             return true;

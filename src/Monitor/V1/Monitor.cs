@@ -57,6 +57,10 @@ namespace privirex.Monitor.V1
             TempHiAlarm = new Double[TEMP_SENSORS];
             DS18B20_ROMS = new String[TEMP_SENSORS];
             FuelCalTable = new FuelCalTable[FUEL_SENSORS];
+            // Empty tables and zero ROMs until a download, so defaults, files and uploads work
+            // without one.
+            for (int i = 0; i < FUEL_SENSORS; i++) FuelCalTable[i] = new FuelCalTable(100);
+            for (int i = 0; i < TEMP_SENSORS; i++) DS18B20_ROMS[i] = "0000000000000000";
             WeightCalTable = new WeightCalTable();
             axis_config = new Axis_2();
         }
@@ -690,12 +694,12 @@ namespace privirex.Monitor.V1
             Array.Copy(StringToByteArray(DS18B20_ROMS[0]), 0, send_buf, 0, 8);
             Array.Copy(StringToByteArray(DS18B20_ROMS[1]), 0, send_buf, 8, 8);
 
-            // Negative thresholds are cast to ushort as two's complement, which matches the signed
-            // decode on download.
-            UInt16ToBuff(ref send_buf, 16, (UInt16)(10 * TempLowAlarm[0]));
-            UInt16ToBuff(ref send_buf, 18, (UInt16)(10 * TempHiAlarm[0]));
-            UInt16ToBuff(ref send_buf, 20, (UInt16)(10 * TempLowAlarm[1]));
-            UInt16ToBuff(ref send_buf, 22, (UInt16)(10 * TempHiAlarm[1]));
+            // Thresholds go through a signed cast first, so negative ones are sent as two's
+            // complement, which matches the signed decode on download.
+            UInt16ToBuff(ref send_buf, 16, (UInt16)(Int16)(10 * TempLowAlarm[0]));
+            UInt16ToBuff(ref send_buf, 18, (UInt16)(Int16)(10 * TempHiAlarm[0]));
+            UInt16ToBuff(ref send_buf, 20, (UInt16)(Int16)(10 * TempLowAlarm[1]));
+            UInt16ToBuff(ref send_buf, 22, (UInt16)(Int16)(10 * TempHiAlarm[1]));
 
             UInt24ToBuff(ref send_buf, 24, FuelLowAlarm[0]);
             UInt24ToBuff(ref send_buf, 27, FuelLowAlarm[1]);
@@ -1082,12 +1086,12 @@ namespace privirex.Monitor.V1
 
         public override bool LoadDefault()
         {
-            // default.mon-2 next to the executable takes priority. The Load result is ignored, so
-            // a broken default file still reports success.
+            // default.mon-2 next to the executable takes priority, and a broken one fails the
+            // call.
             String Filename = System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "/default.mon-2";
             if (File.Exists(Filename))
             {
-                Load(Filename);
+                return Load(Filename);
             }
             else
             {
