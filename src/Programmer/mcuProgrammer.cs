@@ -54,16 +54,17 @@ namespace privirex.Programmer
         {
             try
             {
-                StreamReader reader = new StreamReader(Application.StartupPath + "\\" + mcu.fw_file_name + ".hex");
-
-                if (UseEncription)
+                using (StreamReader reader = new StreamReader(Application.StartupPath + "\\" + mcu.fw_file_name + ".hex"))
                 {
-                    BlowFish fish = new BlowFish(ENC_KEY);
-                    decrypt_flash = fish.Decrypt_CBC(reader.ReadToEnd());
-                }
-                else
-                {
-                    decrypt_flash = reader.ReadToEnd();
+                    if (UseEncription)
+                    {
+                        BlowFish fish = new BlowFish(ENC_KEY);
+                        decrypt_flash = fish.Decrypt_CBC(reader.ReadToEnd());
+                    }
+                    else
+                    {
+                        decrypt_flash = reader.ReadToEnd();
+                    }
                 }
 
                 // Splitting on '\n' leaves any '\r' at line ends; only fixed offsets are read, so
@@ -117,19 +118,20 @@ namespace privirex.Programmer
         {
             try
             {
-                StreamReader reader = new StreamReader(Application.StartupPath + "\\" + mcu.fw_file_name + ".eep");
-
                 string[] lines;
 
-                if (UseEncription)
+                using (StreamReader reader = new StreamReader(Application.StartupPath + "\\" + mcu.fw_file_name + ".eep"))
                 {
-                    BlowFish fish = new BlowFish(ENC_KEY);
-                    decrypt_eep = fish.Decrypt_CBC(reader.ReadToEnd());
-                    lines = decrypt_eep.Split('\n');
-                }
-                else
-                {
-                    lines = reader.ReadToEnd().Split('\n');
+                    if (UseEncription)
+                    {
+                        BlowFish fish = new BlowFish(ENC_KEY);
+                        decrypt_eep = fish.Decrypt_CBC(reader.ReadToEnd());
+                        lines = decrypt_eep.Split('\n');
+                    }
+                    else
+                    {
+                        lines = reader.ReadToEnd().Split('\n');
+                    }
                 }
 
                 int s = 0;

@@ -67,33 +67,35 @@ namespace privirex.Programmer
             writer.Write(decrypt_flash);
             writer.Close();
 
-            Process extProc = new Process();
-            extProc.StartInfo.WorkingDirectory = Path.GetDirectoryName(Application.ExecutablePath);
-            extProc.StartInfo.FileName = "dfu-programmer.exe";
-            extProc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            // Erase must succeed first; on failure nothing is flashed and temp.hex is left on
-            // disk.
-            extProc.StartInfo.Arguments = "atxmega32a4u erase --force";
-            extProc.Start();
+            using (Process extProc = new Process())
+            {
+                extProc.StartInfo.WorkingDirectory = Path.GetDirectoryName(Application.ExecutablePath);
+                extProc.StartInfo.FileName = "dfu-programmer.exe";
+                extProc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                // Erase must succeed first; on failure nothing is flashed and temp.hex is left on
+                // disk.
+                extProc.StartInfo.Arguments = "atxmega32a4u erase --force";
+                extProc.Start();
 
-            extProc.WaitForExit();
+                extProc.WaitForExit();
 
-            if (extProc.ExitCode != 0)
-                return false;
+                if (extProc.ExitCode != 0)
+                    return false;
 
-            // The path is quoted so folders with spaces still work.
-            extProc.StartInfo.Arguments = "atxmega32a4u flash --suppress-bootloader-mem \"" + path + "\"";
-            extProc.Start();
+                // The path is quoted so folders with spaces still work.
+                extProc.StartInfo.Arguments = "atxmega32a4u flash --suppress-bootloader-mem \"" + path + "\"";
+                extProc.Start();
 
-            extProc.WaitForExit();
+                extProc.WaitForExit();
 
-            ret = extProc.ExitCode == 0;
+                ret = extProc.ExitCode == 0;
 
-            // Launch runs even when flashing failed, but its exit code does not change the result.
-            extProc.StartInfo.Arguments = "atxmega32a4u launch";
-            extProc.Start();
+                // Launch runs even when flashing failed, but its exit code does not change the result.
+                extProc.StartInfo.Arguments = "atxmega32a4u launch";
+                extProc.Start();
 
-            extProc.WaitForExit();
+                extProc.WaitForExit();
+            }
 
             File.Delete(path);
 

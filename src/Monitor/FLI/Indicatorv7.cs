@@ -1064,23 +1064,25 @@ namespace privirex.Monitor.FLI
         /// </summary>
         public static bool program()
         {
-            Process p = new Process();
-            p.StartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
-            p.StartInfo.FileName = "dfu-programmer.exe";
-            p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+            using (Process p = new Process())
+            {
+                p.StartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
+                p.StartInfo.FileName = "dfu-programmer.exe";
+                p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
-            p.StartInfo.Arguments = "atxmega32a4u erase --force";
-            p.Start();
-            p.WaitForExit();
-            if (p.ExitCode != 0) return false;
-            p.StartInfo.Arguments = "atxmega32a4u flash --suppress-bootloader-mem melmetix_fli_v7.hex";
-            p.Start();
-            p.WaitForExit();
-            if (p.ExitCode != 0) return false;
-            p.StartInfo.Arguments = "atxmega32a4u launch";
-            p.Start();
-            p.WaitForExit();
-            if (p.ExitCode != 0) return false;
+                p.StartInfo.Arguments = "atxmega32a4u erase --force";
+                p.Start();
+                p.WaitForExit();
+                if (p.ExitCode != 0) return false;
+                p.StartInfo.Arguments = "atxmega32a4u flash --suppress-bootloader-mem melmetix_fli_v7.hex";
+                p.Start();
+                p.WaitForExit();
+                if (p.ExitCode != 0) return false;
+                p.StartInfo.Arguments = "atxmega32a4u launch";
+                p.Start();
+                p.WaitForExit();
+                if (p.ExitCode != 0) return false;
+            }
 
             return true;
         }
