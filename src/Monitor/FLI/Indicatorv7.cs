@@ -344,7 +344,7 @@ namespace privirex.Monitor.FLI
                 byte crc = Crc8.gen(buff, 1, 63);
                 if (crc != 0)
                 {
-                    resp = new MonitorResponse(false, 1, "CRC Error");
+                    resp = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error");
                     return resp;
                 }
 
@@ -429,7 +429,7 @@ namespace privirex.Monitor.FLI
                 byte crc = Crc8.gen(buff, 1, 63);
                 if (crc != 0)
                 {
-                    resp = new MonitorResponse(false, 1, "CRC Error");
+                    resp = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error");
                     return resp;
                 }
 
@@ -541,7 +541,7 @@ namespace privirex.Monitor.FLI
                 byte crc = Crc8.gen(buff, 1, 63);
                 if (crc != 0)
                 {
-                    resp = new MonitorResponse(false, 1, "CRC Error UploadMainSettings");
+                    resp = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error UploadMainSettings");
                     return resp;
                 }
 
@@ -611,7 +611,7 @@ namespace privirex.Monitor.FLI
                 byte crc = Crc8.gen(buff, 1, 63);
                 if (crc != 0)
                 {
-                    resp = new MonitorResponse(false, 1, "CRC Error UploadAlarms");
+                    resp = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error UploadAlarms");
                     return resp;
                 }
 
@@ -699,7 +699,7 @@ namespace privirex.Monitor.FLI
                 byte crc = Crc8.gen(buff, 1, 63);
                 if (crc != 0)
                 {
-                    resp = new MonitorResponse(false, 1, "CRC Error UploadFuelCalTablePart");
+                    resp = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error UploadFuelCalTablePart");
                     return resp;
                 }
 
@@ -756,7 +756,7 @@ namespace privirex.Monitor.FLI
                 byte crc = Crc8.gen(buff, 1, 63);
                 if (crc != 0)
                 {
-                    resp = new MonitorResponse(false, 1, "CRC Error SetSerialNumber");
+                    resp = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error SetSerialNumber");
                     return resp;
                 }
 

@@ -310,7 +310,7 @@ namespace privirex.Monitor.V1
                 byte checksum = Crc8.gen(buff, 1, 0x3F);
                 if (checksum != 0)
                 {
-                    response = new MonitorResponse(false, 1, "CRC Error"); // CRC Error
+                    response = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error");
                     return response;
                 }
                 if (buff[1] != CMD_GET_WEIGHTCAL)
@@ -381,7 +381,7 @@ namespace privirex.Monitor.V1
                 byte checksum = Crc8.gen(buffer, 1, 0x3F);
                 if (checksum != 0)
                 {
-                    response = new MonitorResponse(false, 1, "CRC Error"); // CRC Error
+                    response = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error");
                     return response;
                 }
                 if (buffer[1] != CMD_GET_SETT)
@@ -496,7 +496,7 @@ namespace privirex.Monitor.V1
                 byte checksum = Crc8.gen(buff, 1, 0x3F);
                 if (checksum != 0)
                 {
-                    response = new MonitorResponse(false, 1, "CRC Error"); // CRC Error
+                    response = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error");
                     return response;
                 }
                 if (buff[1] != CMD_GET_ALARMS)
@@ -643,7 +643,7 @@ namespace privirex.Monitor.V1
                 byte checksum = Crc8.gen(buff, 1, 0x3F);
                 if (checksum != 0)
                 {
-                    response = new MonitorResponse(false, 1, "CRC Error UploadMainSettings"); // CRC Error
+                    response = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error UploadMainSettings");
                     return response;
                 }
                 if (buff[1] != CMD_SET_SETT)
@@ -721,7 +721,7 @@ namespace privirex.Monitor.V1
                 byte checksum = Crc8.gen(buff, 1, 0x3F);
                 if (checksum != 0)
                 {
-                    response = new MonitorResponse(false, 1, "CRC Error UploadAlarms"); // CRC Error
+                    response = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error UploadAlarms");
                     return response;
                 }
                 if (buff[1] != CMD_SET_ALARMS)
@@ -796,7 +796,7 @@ namespace privirex.Monitor.V1
                 byte checksum = Crc8.gen(buff, 1, 0x3F);
                 if (checksum != 0)
                 {
-                    response = new MonitorResponse(false, 1, "CRC Error UploadFuelCalTablePart"); // CRC Error
+                    response = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error UploadFuelCalTablePart");
                     return response;
                 }
                 if (buff[1] != CMD_SET_FUELCAL)
@@ -858,7 +858,7 @@ namespace privirex.Monitor.V1
                 byte checksum = Crc8.gen(buff, 1, 0x3F);
                 if (checksum != 0)
                 {
-                    response = new MonitorResponse(false, 1, "CRC Error UploadWeightCalTables"); // CRC Error
+                    response = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error UploadWeightCalTables");
                     return response;
                 }
                 if (buff[1] != CMD_SET_WEIGHTCAL)
@@ -906,7 +906,7 @@ namespace privirex.Monitor.V1
                 byte checksum = Crc8.gen(buff, 1, 0x3F);
                 if (checksum != 0)
                 {
-                    response = new MonitorResponse(false, 1, "CRC Error SetSerialNumber"); // CRC Error
+                    response = new MonitorResponse(false, MonitorResponse.CRC_ERROR, "CRC Error SetSerialNumber");
                     return response;
                 }
                 if (buff[1] != CMD_SET_SERIAL)
