@@ -77,7 +77,7 @@ namespace privirex.Monitor
     {
         public Axis_2()
         {
-           id = 0x01; axis_cnt = 2; sensors_cnt = 1;
+           id = AXIS_2; axis_cnt = 2; sensors_cnt = 1;
         }
     }
 
@@ -85,7 +85,7 @@ namespace privirex.Monitor
     {
         public Axis_3()
         {
-            id = 0x05; axis_cnt = 3; sensors_cnt = 1;
+            id = AXIS_3; axis_cnt = 3; sensors_cnt = 1;
         }
     }
 
@@ -93,7 +93,7 @@ namespace privirex.Monitor
     {
         public Axis_4()
         {
-            id = 0x09; axis_cnt = 4; sensors_cnt = 1;
+            id = AXIS_4; axis_cnt = 4; sensors_cnt = 1;
         }
     }
 
@@ -101,7 +101,7 @@ namespace privirex.Monitor
     {
         public Axis_5()
         {
-            id = 0x0A; axis_cnt = 5; sensors_cnt = 1;
+            id = AXIS_5; axis_cnt = 5; sensors_cnt = 1;
         }
     }
 
@@ -110,7 +110,7 @@ namespace privirex.Monitor
         public Axis_2_S1()
         {
             // The S variants add axles: _S1 on two axles gives 3 axles and 2 sensors.
-            id = 0x02; axis_cnt = 3; sensors_cnt = 2;
+            id = AXIS_2_S1; axis_cnt = 3; sensors_cnt = 2;
         }
     }
 
@@ -118,7 +118,7 @@ namespace privirex.Monitor
     {
         public Axis_2_S2()
         {
-            id = 0x03; axis_cnt = 4; sensors_cnt = 2;
+            id = AXIS_2_S2; axis_cnt = 4; sensors_cnt = 2;
         }
     }
 
@@ -126,7 +126,7 @@ namespace privirex.Monitor
     {
         public Axis_2_S3()
         {
-            id = 0x04; 
+            id = AXIS_2_S3; 
             axis_cnt = 5; 
             sensors_cnt = 2;
         }
@@ -136,7 +136,7 @@ namespace privirex.Monitor
     {
         public Axis_3_S1()
         {
-            id = 0x06; axis_cnt = 4; sensors_cnt = 2;
+            id = AXIS_3_S1; axis_cnt = 4; sensors_cnt = 2;
         }
     }
 
@@ -144,7 +144,7 @@ namespace privirex.Monitor
     {
         public Axis_3_S2()
         {
-            id = 0x07; axis_cnt = 5; sensors_cnt = 2;
+            id = AXIS_3_S2; axis_cnt = 5; sensors_cnt = 2;
         }
     }
 
@@ -153,7 +153,7 @@ namespace privirex.Monitor
         public Axis_3_S3()
         {
             // Six axles is the largest layout and matches the six overload flags in WeightError.
-            id = 0x08; axis_cnt = 6; sensors_cnt = 2;
+            id = AXIS_3_S3; axis_cnt = 6; sensors_cnt = 2;
         }
     }
 }
