@@ -253,13 +253,12 @@ namespace privirex.Monitor.FLI
 
 
         /// <summary>
-        /// Builds a 100-row table from 10 parts of 10 rows each. The row count is fixed here and
-        /// does not use FUEL_CALTABLE_ROWS.
+        /// Builds a table of FUEL_CALTABLE_ROWS (100) rows from 10 parts of 10 rows each.
         /// </summary>
         private FuelCalTable DownloadFuelCalTable(byte ch)
         {
 
-            FuelCalTable table = new FuelCalTable(100);
+            FuelCalTable table = new FuelCalTable(FUEL_CALTABLE_ROWS);
             byte cnt = 0;
             for (byte part = 0; part < 10; part++)
             {
@@ -1002,7 +1001,7 @@ namespace privirex.Monitor.FLI
                     // Calibration points are read from the first child of each tank, so CalTable
                     // must be the first child element there.
                     System.Collections.IEnumerator epoint = el.FirstChild.ChildNodes.GetEnumerator();
-                    FuelCalTable tableFUEL = new FuelCalTable(100);
+                    FuelCalTable tableFUEL = new FuelCalTable(FUEL_CALTABLE_ROWS);
                     while (epoint.MoveNext())
                     {
                         XmlElement point = (XmlElement)epoint.Current;
