@@ -481,7 +481,7 @@ namespace privirex.Monitor
 
         public System.Collections.IEnumerator GetEnumerator()
         {
-            return (System.Collections.IEnumerator)dict.GetEnumerator();
+            return dict.GetEnumerator();
         }
 
     }

@@ -326,8 +326,7 @@ namespace privirex.Monitor.FLI
         }
         protected override MonitorResponse DownloadWeightCalTables()
         {
-            MonitorResponse resp = new MonitorResponse(true);
-            return resp;
+            return new MonitorResponse(true);
         }
         MonitorResponse DownloadMainSettings()
         {
@@ -728,8 +727,7 @@ namespace privirex.Monitor.FLI
 
         protected MonitorResponse UploadWeightCalTables()
         {
-            MonitorResponse resp = new MonitorResponse(true);
-            return resp;
+            return new MonitorResponse(true);
         }
 
         /// <summary>
@@ -949,11 +947,11 @@ namespace privirex.Monitor.FLI
 
                 EnergySaveMode = (EnergySaveModes)Convert.ToByte(elSett.Attributes.GetNamedItem("EnergySaving").Value);
                 EnergySavingTimeout = Convert.ToUInt16(elSett.Attributes.GetNamedItem("EnergySavingTimeout").Value);
-                Brightless = Convert.ToByte(elSett.Attributes.GetNamedItem("Brightless").Value.ToString());
+                Brightless = Convert.ToByte(elSett.Attributes.GetNamedItem("Brightless").Value);
                 // Address is optional, so older files without it keep the current value.
                 if (elSett.Attributes.GetNamedItem("Address") != null)
                 {
-                    MonitorAddress = Convert.ToByte(elSett.Attributes.GetNamedItem("Address").Value.ToString());
+                    MonitorAddress = Convert.ToByte(elSett.Attributes.GetNamedItem("Address").Value);
                 }
                 FuelDiffMode = Convert.ToBoolean(elSett.Attributes.GetNamedItem("FuelDiffMode").Value);
 

@@ -407,10 +407,10 @@ namespace privirex.Monitor.V1
                 FuelDiffMode = Convert.ToBoolean((buffer[1] >> 4) & 0x01);
                 // This reads three language bits, while the upload writes only the low two (mask
                 // 0x03).
-                Language = (Languages)(byte)(buffer[1] & 0x07);
+                Language = (Languages)(buffer[1] & 0x07);
                 for (int i = 0; i < RS485_CHANNELS; i++)
                 {
-                    Rs485Address[i] = (byte)(buffer[2 + i]);
+                    Rs485Address[i] = buffer[2 + i];
                 }
                 // Two 4-bit averages share each byte, with the even channel in the high nibble:
                 // 0x53 gives 5 and 3.
@@ -1151,11 +1151,11 @@ namespace privirex.Monitor.V1
                 AlarmDuration = Convert.ToByte(eMainSettings.Attributes.GetNamedItem("AlarmDuration").Value);
                 AlarmInterval = Convert.ToUInt16(eMainSettings.Attributes.GetNamedItem("AlarmInterval").Value);
 
-                Brightless = Convert.ToByte(eMainSettings.Attributes.GetNamedItem("Brightless").Value.ToString());
-                MonitorAddress = Convert.ToByte(eMainSettings.Attributes.GetNamedItem("Address").Value.ToString());
+                Brightless = Convert.ToByte(eMainSettings.Attributes.GetNamedItem("Brightless").Value);
+                MonitorAddress = Convert.ToByte(eMainSettings.Attributes.GetNamedItem("Address").Value);
                 // If TryParse fails, the out parameter is still written, resetting the field to
                 // the enum's default value.
-                Enum.TryParse<Languages>(eMainSettings.Attributes.GetNamedItem("Language").Value.ToString(), out Language);
+                Enum.TryParse<Languages>(eMainSettings.Attributes.GetNamedItem("Language").Value, out Language);
                 BuzzerEnable = Convert.ToBoolean(eMainSettings.Attributes.GetNamedItem("BuzzerEnable").Value);
                 FuelDiffMode = Convert.ToBoolean(eMainSettings.Attributes.GetNamedItem("FuelDiffMode").Value);
 
