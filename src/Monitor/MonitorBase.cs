@@ -284,8 +284,6 @@ namespace privirex.Monitor
         /// </summary>
         public static UInt32 BuffToUInt24(ref byte[] buff, int start)
         {
-            // Sizes every per-channel array from the counts passed in; WeightError is left unset
-            // and WeightCargo/WeightTotal start at zero.
             return (UInt32)(buff[start] + (buff[start + 1] << 8) + (buff[start + 2] << 16));
         }
 
@@ -516,6 +514,8 @@ namespace privirex.Monitor
         public WeightError WeightError { get; set; }
         public TelemetryBase(int AdcChannels, int Rs485Channels, int OneWireChannels, int tempSensorsCnt, int fuelSensorsCnt, int weightSensorsCnt)
         {
+            // Sizes every per-channel array from the counts passed in; WeightError is left unset
+            // and WeightCargo/WeightTotal start at zero.
             this.AdcInput = new UInt16[AdcChannels];
             this.Rs485Input = new UInt16[Rs485Channels];
             this.Rs485Temp = new SByte[Rs485Channels];
